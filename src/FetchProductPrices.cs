@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class FetchProductPrices : MonoBehaviour
+{	
+
+	// Use this for initialization
+	void Start ()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Holds only an Inspector reference.
+/// </summary>
+public class ITunesEventListener : MonoBehaviour
+{
+	public InAppPurchaseApple inAppManager;
+}
