@@ -231,7 +231,6 @@ public class FLIPHandler : MonoBehaviour
         totalCurrency.SetAmount((int)InventoryManager.CurrencyType.Bucks, bucks);
         FLIPAnalyticsBinding.SetTotalCurrency(totalCurrency);
 
-        // The message is built but never shown.
         string msg = "Your previous purchase of " + countCommon + " coins has been restored.";
         if (countRare > 0 && countCommon > 0)
         {
@@ -241,6 +240,8 @@ public class FLIPHandler : MonoBehaviour
         {
             msg = "Your previous purchase of " + countRare + " rubies has been restored.";
         }
+
+        diag.ShowOk("Purchases Restored", msg, "OK", null);
     }
 
     #region DEFAULT

@@ -61,9 +61,6 @@ public class InAppPriceDisplay : MonoBehaviour
 		
 		if (!string.IsNullOrEmpty(productIdentifier))
 		{
-			// Loading is cleared before the price check, so an empty price ends polling and stops
-			// the dots without showing any text.
-			loading = false;
             string price= InAppPurchase.instance.GetPrice(productIdentifier);
             if (price.Length > 0)
 			{

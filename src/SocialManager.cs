@@ -105,6 +105,7 @@ public class SocialManager : MonoBehaviour
 		FacebookManager.restRequestFailedEvent -= restRequestFailedEvent;
 		FacebookManager.reauthorizationSucceededEvent -= reauthorizationSucceededEvent;
 		FacebookManager.reauthorizationFailedEvent -= reauthorizationFailedEvent;
+		FacebookManager.loggedOutEvent -= loggedOutEvent;
 		
 		
 	}
@@ -126,6 +127,7 @@ public class SocialManager : MonoBehaviour
 		FacebookManager.restRequestFailedEvent += restRequestFailedEvent;
 		FacebookManager.reauthorizationSucceededEvent += reauthorizationSucceededEvent;
 		FacebookManager.reauthorizationFailedEvent += reauthorizationFailedEvent;
+		FacebookManager.loggedOutEvent += loggedOutEvent;
 	}
 	
 	/// <summary>

@@ -64,9 +64,9 @@ public static class TipsManager
             return string.Empty;
         }
 
-        // The saved index is the last tip shown, so it is incremented before use; on first run
-        // this gives index 1, and entry 0 is never shown.
-        int currentTipIndex = KeychainPrefs.GetInt(CURRENT_INDEX_KEY, 0);
+        // The saved index is the last tip shown, so it is incremented before use; it defaults to
+        // -1, so the first run gives index 0.
+        int currentTipIndex = KeychainPrefs.GetInt(CURRENT_INDEX_KEY, -1);
         ++currentTipIndex;
 
         // Finished the tutorial tips

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The Facebook connect screen that SocialManager holds a field for; nothing calls it.
+/// </summary>
+public class FBConnectScreen : MonoBehaviour
+{
+}

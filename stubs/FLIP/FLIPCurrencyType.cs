@@ -1,0 +1,6 @@
+// Stand-in for the analytics and messaging service SDK: its currency indexes.
+public enum FLIPCurrencyType
+{
+    Common,
+    Rare
+}

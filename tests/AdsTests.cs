@@ -1,0 +1,182 @@
+using JavaSide;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 5 in the scene: game-over interstitials, rewarded video and the offerwall.
+/// </summary>
+public class AdsTests : GameTest
+{
+    public AdsTests()
+    {
+        AppLovin.InterstitialPreloaded = false;
+        AppLovin.InterstitialShowing = false;
+        ChartBoostAndroid.NetworkHasAd = false;
+        ChartBoostAndroid.Cached = false;
+        AdColony.Zones.Clear();
+        AdColony.VideoReady = false;
+        AdColony.ViewCompletes = false;
+        AdColony.RewardAmount = 0;
+        CurrencyManager.Balance = 0;
+        WallManager.OpenedOrder = null;
+        TapjoyPlugin.ConnectedAppId = null;
+    }
+
+    /// <summary>The test's settings, written with single quotes for short strings.</summary>
+    static void Settings(string json)
+    {
+        UseSettings(json.Replace('\'', '"'));
+    }
+
+    static int Coins()
+    {
+        return InventoryManager.GetConsumableCount(InventoryManager.ComsumableType.Coins);
+    }
+
+    static void RunAds()
+    {
+        System.Collections.IEnumerator run = InterstitialHandler.Instance.RunAds();
+        while (run.MoveNext()) EngineHost.Frame();
+    }
+
+    [Fact]
+    public void AdsWaitForEnoughLaunchesAndTimeAndOnlyASuccessfulAdRestartsTheWait()
+    {
+        Start();
+        Settings("{ 'GameOverAdOrder': ['AndroidAds'], 'InterstitialSettings': { 'launchesBeforeAds': 1, 'timeBetweenAds': 5 } }");
+        EngineHost.Seconds(4);
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+
+        Restart();
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+        EngineHost.Seconds(4);
+        Assert.True(InterstitialHandler.Instance.ShouldShowAds());
+
+        RunAds();
+        Assert.True(InterstitialHandler.Instance.ShouldShowAds());
+        ChartBoostAndroid.Cached = true;
+        RunAds();
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+    }
+
+    [Fact]
+    public void AdsAreHeldBackWhenDisabledWithoutANetworkOrOnceNoAdsIsBought()
+    {
+        Start();
+        Settings("{ 'InterstitialSettings': { 'launchesBeforeAds': 0, 'timeBetweenAds': 0 } }");
+        Assert.True(InterstitialHandler.Instance.ShouldShowAds());
+
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        InventoryManager.instance.PurchaseItem(StoreManager.instance.GetItem("noads"), InventoryManager.PurchaseType.RealMoney);
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+
+        Settings("{ 'InterstitialSettings': { 'enabled': false } }");
+        Assert.False(InterstitialHandler.Instance.ShouldShowAds());
+    }
+
+    [Fact]
+    public void TheRunnerSkipsProvidersThatCannotRunStopsAtTheFirstSuccessAndFailsWhenNoneSucceeds()
+    {
+        ChartBoostAndroid.NetworkHasAd = true;
+        AppLovin.InterstitialPreloaded = true;
+        Start();
+        GameOverAdRunner runner = Find<GameOverAdRunner>("GameOverAdRunner");
+        Settings("{ 'GameOverAdOrder': ['Editor', 'AndroidAds', 'AppLovin'] }");
+        runner.Run();
+        Assert.Equal(AdStatus.Success, runner.LastResult);
+        Assert.Equal(new[] { "GameOverAd Network=NativeAndroidAdProvider", "Saw Advertisement Ad Network=AndroidAds" }, StatsTracking.Committed);
+        Assert.True(AppLovin.InterstitialPreloaded);
+
+        Settings("{ 'GameOverAdOrder': ['AndroidAds', 'Unknown'] }");
+        runner.Run();
+        Assert.Equal(AdStatus.Failed, runner.LastResult);
+        Assert.False(runner.Running);
+    }
+
+    [Fact]
+    public void AnAppLovinInterstitialHoldsTheRunnerUntilItIsClosed()
+    {
+        AppLovin.InterstitialPreloaded = true;
+        Start();
+        GameOverAdRunner runner = Find<GameOverAdRunner>("GameOverAdRunner");
+        runner.Run();
+        EngineHost.Seconds(5);
+        Assert.True(runner.Running);
+
+        AppLovin.InterstitialShowing = false;
+        EngineHost.Frames(2);
+        Assert.Equal(AdStatus.Success, runner.LastResult);
+        Assert.Contains("Saw Advertisement Ad Network=AppLovin", StatsTracking.Committed);
+    }
+
+    [Fact]
+    public void ACompletedRewardedViewCreditsItsCoinsAndAFailedOrZeroOneDoesNot()
+    {
+        AdColony.VideoReady = true;
+        AdColony.ViewCompletes = true;
+        AdColony.RewardAmount = 30;
+        Start();
+        OfferwallDialog dialog = Find<OfferwallDialog>("OfferwallDialog");
+        dialog.Show();
+        Send("OfferwallDialog", "VideoClicked");
+        Assert.Equal(30, Coins());
+        Assert.Equal("You have received 30 bucks!", Dialog.Instance.messageLabel.text);
+
+        AdColony.ViewCompletes = false;
+        Send("OfferwallDialog", "VideoClicked");
+        AdColony.ViewCompletes = true;
+        AdColony.RewardAmount = 0;
+        Send("OfferwallDialog", "VideoClicked");
+        Assert.Equal(30, Coins());
+
+        AdColony.VideoReady = false;
+        dialog.Show();
+        Assert.False(dialog.videoButton.activeSelf);
+        Assert.True(dialog.offerButton.activeSelf);
+    }
+
+    [Fact]
+    public void TheOfferwallBalanceIsCreditedOnceAndARefusedConsumeLeavesCoinsAlone()
+    {
+        Start();
+        CurrencyManager.Balance = 120;
+        Send("OfferwallDialog", "CloseClicked");
+        Assert.Equal(120, Coins());
+        Assert.Equal(0, CurrencyManager.Balance);
+        Assert.Equal("Free Cash", Dialog.Instance.titleLabel.text);
+
+        Send("MultiWallAndroid", "BalanceCallback");
+        Send("OfferwallDialog", "CloseClicked");
+        Assert.Equal(120, Coins());
+    }
+
+    [Fact]
+    public void TheWallOpensInTheSettingsOrderOfKnownWallsOrTheDefaultWhenEmpty()
+    {
+        Start();
+        Settings("{ 'offerWallOrder': ['aarki', 'unknown', 'tapjoy'], 'AndroidAds': { 'FlurryOfferRewardFree': 100 } }");
+        Send("OfferwallDialog", "OfferClicked");
+        Assert.Equal("aarki,tapjoy", WallManager.OpenedOrder);
+        Assert.Equal("100", WallManager.OpenedFreeAmount);
+
+        Settings("{ 'offerWallOrder': ['unknown'] }");
+        Assert.False(MultiWallAndroid.instance.HasOffers());
+
+        Settings("{ 'offerWallOrder': [] }");
+        Send("OfferwallDialog", "OfferClicked");
+        Assert.Equal("flurry,tapjoy,sponsorpay,aarki", WallManager.OpenedOrder);
+    }
+
+    [Fact]
+    public void TheAmazonSceneHasNoOfferButtonsAndNoAdColonyAndConnectsTapjoy()
+    {
+        Start("Amazon");
+        Assert.Null(GameObject.Find("AdColony"));
+        Assert.Null(GameObject.Find("OfferwallButton"));
+        Assert.False(Find<OfferwallDialog>("OfferwallDialog").offerButton.activeSelf);
+        Assert.NotNull(TapjoyPlugin.ConnectedAppId);
+    }
+}
