@@ -105,7 +105,7 @@ public class FetchSettings : MonoBehaviour
         {
             return token.ToObject<T>();
         }
-        catch (Exception)
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException || e is JsonException)
         {
             return defaultValue;
         }

@@ -12,7 +12,7 @@ public class InventoryManager : MonoBehaviour
     public enum TransactionType { Earned, Spent, IAP }
     public enum PurchaseType { InGameCurrency, RealMoney }
 
-    public const string NO_ADS_KEY = "noads";
+    const string NO_ADS_KEY = "noads";
     const string COUNT_PREFIX = "Inventory_Count_";
     const string ITEM_PREFIX = "Inventory_Item_";
     const string EQUIPPED_KEY = "Inventory_Equipped";

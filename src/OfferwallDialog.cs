@@ -14,13 +14,13 @@ public class OfferwallDialog : MonoBehaviour {
     void Awake () {
         ObjectBroker.Register<OfferwallDialog>(this);
 		NGUITools.SetActiveChildren(this.gameObject, false, false);
-        if (GameConstants.app_platform == "Amazon") {
-            offerButton.SetActive(false);
-        }
     }
 
     public void Show () {
 		NGUITools.SetActiveChildren(this.gameObject, true, false);
+        if (GameConstants.app_platform == "Amazon") {
+            offerButton.SetActive(false);
+        }
         if (!AdColonyIOS.GetInstance.HasVideos()) {
             NGUITools.SetActive(videoButton, false);
         }

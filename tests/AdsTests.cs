@@ -70,10 +70,11 @@ public class AdsTests : GameTest
         Assert.False(InterstitialHandler.Instance.ShouldShowAds());
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        InventoryManager.instance.PurchaseItem(StoreManager.instance.GetItem("noads"), InventoryManager.PurchaseType.RealMoney);
+        Settings("{ 'InterstitialSettings': { 'enabled': false, 'launchesBeforeAds': 0, 'timeBetweenAds': 0 } }");
         Assert.False(InterstitialHandler.Instance.ShouldShowAds());
 
-        Settings("{ 'InterstitialSettings': { 'enabled': false } }");
+        Settings("{ 'InterstitialSettings': { 'launchesBeforeAds': 0, 'timeBetweenAds': 0 } }");
+        InventoryManager.instance.PurchaseItem(StoreManager.instance.GetItem("noads"), InventoryManager.PurchaseType.RealMoney);
         Assert.False(InterstitialHandler.Instance.ShouldShowAds());
     }
 
@@ -176,7 +177,9 @@ public class AdsTests : GameTest
         Start("Amazon");
         Assert.Null(GameObject.Find("AdColony"));
         Assert.Null(GameObject.Find("OfferwallButton"));
-        Assert.False(Find<OfferwallDialog>("OfferwallDialog").offerButton.activeSelf);
+        OfferwallDialog dialog = Find<OfferwallDialog>("OfferwallDialog");
+        dialog.Show();
+        Assert.False(dialog.offerButton.activeSelf);
         Assert.NotNull(TapjoyPlugin.ConnectedAppId);
     }
 }

@@ -55,11 +55,14 @@ public class PullMessageTests : GameTest
         Assert.False(LoadingOpen());
     }
 
+    /// <summary>
+    /// inapp reports the purchase outcome once it ends; inapp_notrack reports success at once.
+    /// </summary>
     [Theory]
     [InlineData("inapp:coins_pack", false, new[] { false })]
     [InlineData("inapp:coins_pack", true, new[] { true })]
-    [InlineData("inapp_notrack:coins_pack", true, new bool[0])]
-    public void InAppActionReportsThePurchaseOutcomeAfterItEnds(string action, bool paid, bool[] reports)
+    [InlineData("inapp_notrack:coins_pack", false, new[] { true })]
+    public void InAppActionsBuyAndLetLoadingGoOn(string action, bool paid, bool[] reports)
     {
         if (paid)
         {
