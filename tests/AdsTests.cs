@@ -47,9 +47,13 @@ public class AdsTests : GameTest
         EngineHost.Seconds(4);
         Assert.False(InterstitialHandler.Instance.ShouldShowAds());
 
+        FLIPCallbacks.RaiseResumeLaunchDetected();
+        EngineHost.Seconds(2);
+        Assert.True(InterstitialHandler.Instance.ShouldShowAds());
+
         Restart();
         Assert.False(InterstitialHandler.Instance.ShouldShowAds());
-        EngineHost.Seconds(4);
+        EngineHost.Seconds(6);
         Assert.True(InterstitialHandler.Instance.ShouldShowAds());
 
         RunAds();

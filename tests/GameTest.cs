@@ -26,10 +26,23 @@ public abstract class GameTest : IDisposable
         EngineHost.Frames(frames);
     }
 
+    /// <summary>A new process: the run ends and the stand-ins' events lose their handlers.</summary>
     protected void Restart(string platform = "Google", int frames = 40)
     {
         EngineHost.End();
+        DropEventHandlers();
         Start(platform, frames);
+    }
+
+    static void DropEventHandlers()
+    {
+        foreach (Type type in typeof(GameCircle).Assembly.GetTypes())
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly) field.SetValue(null, null);
+            }
+        }
     }
 
     protected static T Find<T>(string objectName)
@@ -60,14 +73,7 @@ public abstract class GameTest : IDisposable
         EngineHost.Errors.Clear();
         FetchSettings.SettingsURL = DefaultSettingsURL;
         StatsTracking.Committed.Clear();
-        // The stand-ins' events outlive a run; drop every handler so the next test starts clean.
-        foreach (Type type in typeof(GameCircle).Assembly.GetTypes())
-        {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly) field.SetValue(null, null);
-            }
-        }
+        DropEventHandlers();
         if (Directory.Exists(prefsFolder)) Directory.Delete(prefsFolder, true);
     }
 }

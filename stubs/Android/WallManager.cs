@@ -18,6 +18,7 @@ namespace JavaSide
             OpenedOrder = order;
             OpenedFreeAmount = freeAmount;
             OpenedPaidAmount = paidAmount;
+            Debug.Log("[Offerwall] " + order);
         }
     }
 }

@@ -1,6 +1,5 @@
-using System.Collections.Generic;
-
 // Stand-in for the analytics and messaging service SDK: its analytics calls, recorded for tests.
+using System.Collections.Generic;
 public static class FLIPAnalytics
 {
     public static int Commits;

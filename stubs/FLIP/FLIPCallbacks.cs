@@ -1,7 +1,6 @@
-using System;
-
 // Stand-in for the analytics and messaging service SDK: the events it raises toward the game.
 // FLIPUnityBinding raises them from its state.
+using System;
 public static class FLIPCallbacks
 {
     public delegate void FinishedDelegate(bool success);
@@ -17,6 +16,8 @@ public static class FLIPCallbacks
     internal static void RaiseLaunchServiceFinished(bool success) { if (LaunchServiceFinished != null) LaunchServiceFinished(success); }
     internal static void RaiseTokenAvailableChange(bool available) { if (TokenAvailableChange != null) TokenAvailableChange(available); }
     internal static void RaiseMessagingServiceFinished(bool newMessage, bool error, string placement) { if (MessagingServiceFinished != null) MessagingServiceFinished(newMessage, error, placement); }
+    /// <summary>The device brings the app back from the background.</summary>
+    public static void RaiseResumeLaunchDetected() { if (ResumeLaunchDetected != null) ResumeLaunchDetected(); }
     internal static void RaiseRestorePurchases(bool success, FLIPCurrencyValues values) { if (RestorePurchases != null) RestorePurchases(success, values); }
     internal static void RaiseMessageClosed(bool success) { if (MessageClosed != null) MessageClosed(success); }
     internal static void RaiseMessageAction(string action) { if (MessageAction != null) MessageAction(action); }

@@ -1,6 +1,5 @@
-using System.Collections.Generic;
-
 // Stand-in for the analytics and messaging service SDK: an amount per currency index.
+using System.Collections.Generic;
 public class FLIPCurrencyValues
 {
     Dictionary<int, int> amounts = new Dictionary<int, int>();

@@ -1,9 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 // Stand-in for the analytics and messaging service SDK: the calls that start it, fetch and show
 // pull messages and take action reports. What the service holds is public static state that
 // tests set; the answers come from it.
+using System;
+using System.Collections.Generic;
 public static class FLIPUnityBinding
 {
     /// <summary>A push token is available at launch.</summary>

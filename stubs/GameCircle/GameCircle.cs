@@ -29,6 +29,7 @@ public static class GameCircle
     public static void showLeaderboardsOverlay()
     {
         OverlayShown++;
+        Debug.Log("[GameCircle] Leaderboards overlay");
         foreach (KeyValuePair<string, long> score in BestScores)
         {
             Debug.Log("[GameCircle] " + score.Key + ": " + score.Value);
