@@ -186,4 +186,13 @@ public class AdsTests : GameTest
         Assert.False(dialog.offerButton.activeSelf);
         Assert.NotNull(TapjoyPlugin.ConnectedAppId);
     }
+
+    [Fact]
+    public void OnAndroidTheDeviceMakerAndModelComeFromTheJavaSide()
+    {
+        Build.MANUFACTURER = "Maker";
+        Build.MODEL = "Model 7";
+        Assert.Equal("Maker", BuildAndroid.MANUFACTURER);
+        Assert.Equal("Model 7", BuildAndroid.MODEL);
+    }
 }

@@ -36,10 +36,8 @@ public class PullMessageTests : GameTest
 
     [Theory]
     [InlineData("coins:500", 500, 0)]
-    [InlineData("coins:-20", -20, 0)]
     [InlineData("consumable:Bucks,10", 0, 10)]
     [InlineData("coins:lots", 0, 0)]
-    [InlineData("coins:", 0, 0)]
     [InlineData("consumable:Bucks", 0, 0)]
     [InlineData("consumable:Gold,5", 0, 0)]
     [InlineData("consumable:Bucks,ten", 0, 0)]

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (a UI package for Unity): labels print their text when it is set, which is the
+// Stand-in for NGUI (a UI package for Unity): labels print their text when it changes, which is the
 // screen here; textures keep their material; NGUITools shows and hides objects.
 using UnityEngine;
 
@@ -11,6 +11,7 @@ public class UILabel : MonoBehaviour
         get { return textValue; }
         set
         {
+            if (value == textValue) return;
             textValue = value;
             System.Console.WriteLine("[" + name + "] " + value);
         }

@@ -107,21 +107,25 @@ namespace UnityEngine
             if (method == null) return false;
             ParameterInfo[] parameters = method.GetParameters();
             object[] values = new object[parameters.Length];
-            for (int i = 0; i < parameters.Length; i++)
-            {
-                values[i] = i < args.Length ? args[i] : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
-                if (values[i] is IConvertible && !parameters[i].ParameterType.IsInstanceOfType(values[i]))
-                {
-                    values[i] = Convert.ChangeType(values[i], parameters[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
-                }
-            }
             try
             {
+                for (int i = 0; i < parameters.Length; i++)
+                {
+                    values[i] = i < args.Length ? args[i] : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+                    if (values[i] is IConvertible && !parameters[i].ParameterType.IsInstanceOfType(values[i]))
+                    {
+                        values[i] = Convert.ChangeType(values[i], parameters[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                }
                 result = method.Invoke(c, values);
             }
             catch (TargetInvocationException ex)
             {
                 Fail(ex.InnerException);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is ArgumentException)
+            {
+                Fail(ex);
             }
             return true;
         }
