@@ -36,7 +36,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out object v) && v is long l ? (int)l : Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
+            // A value set this run is an int; one read back from the file is a long.
+            return Values.TryGetValue(key, out object v) && (v is int || v is long) ? System.Convert.ToInt32(v) : defaultValue;
         }
 
         public static void SetInt(string key, int value)
