@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -84,8 +85,8 @@ public class FetchSettings : MonoBehaviour
     }
 
     /// <summary>
-    /// The value at the path of object keys, e.g. ("InterstitialSettings", "enabled"). A missing
-    /// path, or a value that can't convert to T, gives the default.
+    /// The value at the path of object keys, e.g. ("InterstitialSettings", "enabled"), nested objects
+    /// and arrays as Plain gives them. A missing path, or a value that can't convert to T, gives the default.
     /// </summary>
     public T GetSetting<T>(T defaultValue, params string[] path)
     {
@@ -101,6 +102,12 @@ public class FetchSettings : MonoBehaviour
             return defaultValue;
         }
 
+        object plain = Plain(token);
+        if (plain is T)
+        {
+            return (T)plain;
+        }
+
         try
         {
             return token.ToObject<T>();
@@ -109,6 +116,28 @@ public class FetchSettings : MonoBehaviour
         {
             return defaultValue;
         }
+    }
+
+    /// <summary>
+    /// A nested object as Dictionary&lt;string, object&gt;, a nested array as List&lt;object&gt; and a
+    /// plain value as itself, as the game's callers expect of the settings parser.
+    /// </summary>
+    static object Plain(JToken token)
+    {
+        if (token is JObject)
+        {
+            Dictionary<string, object> dict = new Dictionary<string, object>();
+            foreach (JProperty property in ((JObject)token).Properties())
+            {
+                dict[property.Name] = Plain(property.Value);
+            }
+            return dict;
+        }
+        if (token is JArray)
+        {
+            return ((JArray)token).Select(Plain).ToList();
+        }
+        return token is JValue ? ((JValue)token).Value : token;
     }
 
     /// <summary>

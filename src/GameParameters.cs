@@ -16,7 +16,7 @@ public static class GameParameters
     }
 
     /// <summary>
-    /// Bucks given for the first Facebook connect.
+    /// Coins given for the first Facebook connect (the player's texts call them bucks).
     /// </summary>
     public static double bucksForConnect
     {

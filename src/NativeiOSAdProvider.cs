@@ -13,9 +13,13 @@ public class NativeiOSAdProvider : GameOverAdProvider {
 	
 	void Start() {
 		DontDestroyOnLoad(this);
+		currentProviders = new System.Collections.Generic.List<InterstitialManager.ProviderSettings>();
+		RefreshProviders();
+		FetchSettings.SettingsChangedEvent += RefreshProviders;
 	}
 	
 	void OnDestroy() {
+		FetchSettings.SettingsChangedEvent -= RefreshProviders;
 	}
 	
 	void InterstitialManagerFinished(bool success) {
@@ -26,9 +30,16 @@ public class NativeiOSAdProvider : GameOverAdProvider {
 		return "NativeAds";
 	}
 	
-	public override AdStatus GetAdStatus() { return AdStatus.Failed; }
+	public override AdStatus GetAdStatus() { return currentStatus; }
 	
-	public override bool RunAd() { return false; }
+	public override bool RunAd() {
+		if (InterstitialManager.Instance.Providers.Count == 0) {
+			return false;
+		}
+		currentStatus = AdStatus.Running;
+		InterstitialManager.Instance.Run(InterstitialManagerFinished);
+		return true;
+	}
 	
 	public void DisableAllBut(System.Collections.Generic.List<string> names) {
 		InterstitialManager.Instance.SetParameterForAll("enabled", false);
@@ -79,6 +90,7 @@ public class NativeiOSAdProvider : GameOverAdProvider {
 				
 			manager.SetOrder(order);
 		}
+		currentProviders = newProviders;
 	}
 	
 	bool RequiresFullRefresh(System.Collections.Generic.List<InterstitialManager.ProviderSettings> newProviders) {

@@ -222,8 +222,24 @@ public class SocialManager : MonoBehaviour
 			friendsManager = GetComponent<FacebookFriendsManager>();
 		}
 		
-		
+		friendsManager.FriendsUpdated -= FillFriendList;
+		friendsManager.FriendsUpdated += FillFriendList;
 		friendsManager.UpdateFriends();
+	}
+	
+	private void FillFriendList()
+	{
+		friendList.Clear();
+		foreach (List<FacebookUser> friends in new[] { friendsManager.FriendsWithApp, friendsManager.FriendsWithoutApp })
+		{
+			foreach (FacebookUser friend in friends)
+			{
+				FriendDetails details = new FriendDetails();
+				details.uid = friend.FacebookId.ToString();
+				details.friendName = friend.FacebookName;
+				friendList[details.uid] = details;
+			}
+		}
 	}
 	
 	/// <summary>

@@ -1,5 +1,6 @@
 /// <summary>
-/// A store item bought once per level; prices holds the price of each level, from level 1.
+/// A store item bought once per level; prices holds the price of each level, from level 1, and a
+/// level past the last listed price costs the last listed price.
 /// </summary>
 public class UpgradeItem : StoreItem
 {
@@ -15,6 +16,6 @@ public class UpgradeItem : StoreItem
 
     public override int GetCurrentPrice(StoreManager store)
     {
-        return prices[GetCurrentUpdateLevel() - 1];
+        return prices[System.Math.Min(GetCurrentUpdateLevel(), prices.Length) - 1];
     }
 }

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+#if UNITY_IPHONE
+using iOSAdLib;
+#endif
 using JavaSide;
 using UnityEngine;
 using Xunit;
@@ -196,3 +200,27 @@ public class AdsTests : GameTest
         Assert.Equal("Model 7", BuildAndroid.MODEL);
     }
 }
+
+#if UNITY_IPHONE
+/// <summary>
+/// The iOS flavour's game-over ads: NativeiOSAdProvider runs the interstitial library's chain from the settings.
+/// </summary>
+public class IOSAdsTests : GameTest
+{
+    [Fact]
+    public void TheRunnerShowsAnAdThroughTheLibrarysFirstEnabledNetworkThatHasOne()
+    {
+        InterstitialManager.Instance = new InterstitialManager();
+        InterstitialManager.NetworksWithAd = new List<string> { "chartboost", "applovin" };
+        InterstitialManager.Shown.Clear();
+        Start();
+        Find<NativeiOSAdProvider>("NativeiOSAdProvider").DisableAllBut(new List<string> { "applovin" });
+        GameOverAdRunner runner = Find<GameOverAdRunner>("GameOverAdRunner");
+        runner.Run();
+
+        Assert.Equal(AdStatus.Success, runner.LastResult);
+        Assert.Equal(new[] { "applovin" }, InterstitialManager.Shown);
+        Assert.Contains("Saw Advertisement Ad Network=NativeAds", StatsTracking.Committed);
+    }
+}
+#endif

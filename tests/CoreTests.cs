@@ -49,7 +49,7 @@ public class CoreTests : GameTest
     {
         Start();
         FetchSettings settings = FetchSettings.GetInstance;
-        Assert.Equal(new List<string> { "AppLovin", "AndroidAds", "Editor" }, settings.GetListSetting<string>(null, "GameOverAdOrder"));
+        Assert.Equal(new List<string> { "AppLovin", "AndroidAds", "NativeAds", "Editor" }, settings.GetListSetting<string>(null, "GameOverAdOrder"));
 
         UseSettings("{ \"outer\": { \"number\": 5, \"text\": \"five\", \"list\": [1, 2] } }");
         Assert.Equal(5, settings.GetSetting<int>(0, "outer", "number"));
@@ -59,6 +59,17 @@ public class CoreTests : GameTest
         Assert.Equal(7, settings.GetSetting<int>(7, "outer", "text"));
         Assert.Null(settings.GetListSetting<int>(null, "outer"));
         Assert.Null(settings.GetListSetting<string>(null, "GameOverAdOrder"));
+    }
+
+    [Fact]
+    public void NestedObjectsComeOutAsDictionariesAndNestedArraysAsLists()
+    {
+        Start();
+        UseSettings("{ \"outer\": { \"inner\": { \"on\": true }, \"list\": [1, \"two\", [3]] } }");
+        Dictionary<string, object> outer = FetchSettings.GetInstance.GetSetting<Dictionary<string, object>>(null, "outer");
+        Assert.Equal(true, Assert.IsType<Dictionary<string, object>>(outer["inner"])["on"]);
+        List<object> list = Assert.IsType<List<object>>(outer["list"]);
+        Assert.Equal(new object[] { 1L, "two", new List<object> { 3L } }, list);
     }
 
     [Fact]

@@ -120,6 +120,20 @@ public class PullMessageTests : GameTest
         Assert.Empty(FLIPUnityBinding.ShownMessages);
     }
 
+    [Fact]
+    public void AMessageWaitingAfterAResumeIsShownByTheNextPullRunAtOnce()
+    {
+        Start();
+        FLIPUnityBinding.WaitingMessage = "Welcome back";
+        FLIPCallbacks.RaiseResumeLaunchDetected();
+
+        Assert.True(FLIPHandler.Instance.CanRunPullMessaging());
+        FLIPHandler.Instance.StartCoroutine(FLIPHandler.Instance.RunPullMessaging());
+        EngineHost.Frame();
+
+        Assert.Equal(new[] { "Welcome back" }, FLIPUnityBinding.ShownMessages);
+    }
+
     [Theory]
     [InlineData(100, 5, "Your previous purchase of 100 coins, 5 rubies has been restored.")]
     [InlineData(100, 0, "Your previous purchase of 100 coins has been restored.")]

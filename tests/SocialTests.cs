@@ -102,6 +102,9 @@ public class SocialTests : GameTest
         Assert.False(friends.UserHasApp(21));
         Assert.Equal("dee@example.com", friends.LocalUser.Email);
         Assert.Equal("Dee F.", friends.LocalUser.FacebookName);
+        Assert.Equal("Ann L.", Social.GetNameForId("11"));
+        Assert.Equal("Cy", Social.GetNameForId("21"));
+        Assert.Equal("friend not found", Social.GetNameForId("99"));
     }
 
     [Fact]
@@ -160,6 +163,10 @@ public class SocialTests : GameTest
         Assert.Contains("DELETE r2", Facebook.GraphRequests);
         Assert.False(Facebook.Graph.ContainsKey("r1") || Facebook.Graph.ContainsKey("r2"));
         Assert.False(Dialog.Instance.IsShowing);
+
+        Social.CheckForRequests();
+        Assert.Equal(bucks + 2 * 5, InventoryManager.GetConsumableCount(InventoryManager.ComsumableType.Bucks));
+        Assert.Equal(2, Facebook.GraphRequests.FindAll(request => request.StartsWith("DELETE")).Count);
     }
 
     [Fact]

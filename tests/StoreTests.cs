@@ -133,6 +133,13 @@ public class StoreTests : GameTest
 
         Assert.Equal(350, Count(Kind.Coins));
         Assert.Equal(new[] { "wrench_1 50/0 450/0", "wrench_2 100/0 350/0" }, SpendReports());
+
+        Give(0, 10);
+        UpgradeItem scope = (UpgradeItem)Buy("scope");
+        Buy("scope");
+        Buy("scope");
+        Assert.Equal(4, scope.GetCurrentUpdateLevel());
+        Assert.Equal(new[] { "scope_3 0/4 350/0" }, SpendReports().GetRange(4, 1));
     }
 
     [Fact]
@@ -207,5 +214,9 @@ public class StoreTests : GameTest
         EngineHost.Frames(2);
         Assert.Equal(2, hits);
         Assert.Equal(1, Find<UITexture>("Picture").mainTexture.width);
+
+        helper.LoadImageFromResources("gui_sprite_defaultportrait");
+        Texture portrait = Find<UITexture>("Picture").mainTexture;
+        Assert.Equal(new object[] { "gui_sprite_defaultportrait", 4, 4 }, new object[] { portrait.name, portrait.width, portrait.height });
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Answers graph requests from Graph (path -> Hashtable / ArrayList result); the "fql" path answers
@@ -51,8 +52,9 @@ public class Facebook
     }
 
     /// <summary>
-    /// GET reads the path, POST stores the parameters at it, DELETE removes it and answers what it
-    /// held. Returns the error, or null with the result set.
+    /// GET reads the path, POST stores the parameters at it, DELETE removes it, and the item with that
+    /// id from the "data" of every listing, and answers what it held. Returns the error, or null with
+    /// the result set.
     /// </summary>
     internal static string Request(string path, string method, Hashtable parameters, out object result)
     {
@@ -65,7 +67,15 @@ public class Facebook
         }
         if (method == "DELETE")
         {
-            return Graph.Remove(path, out result) ? null : "Unknown path: " + path;
+            if (!Graph.Remove(path, out result)) return "Unknown path: " + path;
+            // A new list in place of the old, as a server's answer already read stays as it was.
+            foreach (Hashtable listing in Graph.Values.OfType<Hashtable>())
+            {
+                ArrayList data = listing["data"] as ArrayList;
+                if (data == null) continue;
+                listing["data"] = new ArrayList(data.ToArray().Where(item => !(item is Hashtable && path.Equals(((Hashtable)item)["id"]))).ToList());
+            }
+            return null;
         }
         if (path == "fql")
         {

@@ -1,4 +1,5 @@
 // Stand-in for the iOS interstitial library (runs a chain of ad networks on iOS): only the members the game calls.
+using System;
 using System.Collections.Generic;
 
 namespace iOSAdLib
@@ -13,6 +14,31 @@ namespace iOSAdLib
 
         /// <summary>The providers in their running order.</summary>
         public List<ProviderSettings> Providers = new List<ProviderSettings>();
+
+        /// <summary>The names of the networks that have an ad ready.</summary>
+        public static List<string> NetworksWithAd = new List<string>();
+
+        /// <summary>Each network whose ad was shown, in order.</summary>
+        public static List<string> Shown = new List<string>();
+
+        /// <summary>
+        /// Runs the chain: tries the providers in order, skips those whose "enabled" is false, shows the
+        /// first whose network has an ad, then calls back true, or false when none showed.
+        /// </summary>
+        public void Run(Action<bool> finished)
+        {
+            IsRunning = true;
+            object enabled;
+            ProviderSettings shown = Providers.Find(p => !(p.Parameters.TryGetValue("enabled", out enabled) && false.Equals(enabled))
+                && NetworksWithAd.Contains(p.Name));
+            if (shown != null)
+            {
+                Console.WriteLine("[Interstitial] " + shown.Name);
+                Shown.Add(shown.Name);
+            }
+            IsRunning = false;
+            finished(shown != null);
+        }
 
         public void Initialize(List<ProviderSettings> providers)
         {
