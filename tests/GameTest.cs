@@ -13,6 +13,8 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     static readonly string DefaultSettingsURL = FetchSettings.SettingsURL;
+    // An explicit static constructor takes the default before any test can change the URL.
+    static GameTest() { }
     string prefsFolder;
 
     protected void Start(string platform = "Google", int frames = 40)
