@@ -69,7 +69,7 @@ public class AdColonyIOS : MonoBehaviour
             yield return null;
         }
 
-        // The reward goes to Coins, even though the dialog calls it bucks.
+        // The reward goes to Coins, which the player's texts call bucks, as for the offerwall.
         InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Coins, amount, InventoryManager.TransactionType.Earned);
 
         if (ObjectBroker.Get<Dialog>() != null)

@@ -57,11 +57,11 @@ public class MultiWallAndroid : OfferwallProvider {
 	}
 
 	/// <summary>
-	/// Re-tries init after a level load if the earlier attempt never created the activity
+	/// Re-tries init on Google after a level load if the earlier attempt never created the activity
 	/// reference.
 	/// </summary>
 	void OnLevelWasLoaded() {
-		if (jocxt == null) {
+		if (jocxt == null && GameConstants.app_platform == "Google") {
 			StartCoroutine(DelayMultiwallInit());
 		}
 	}

@@ -25,7 +25,7 @@ public class NativeAndroidAdProvider : GameOverAdProvider {
 	
 	/// <summary>
 	/// Success is reported as soon as the ad is shown, so the runner never waits on it; a cached ad
-	/// is required.
+	/// is required, and without one the next is asked for.
 	/// </summary>
 	public override bool RunAd() {
 		if (ChartBoostAndroid.hasCachedInterstitial()) {
@@ -35,6 +35,7 @@ public class NativeAndroidAdProvider : GameOverAdProvider {
 		}
 		else {
 			currentStatus = AdStatus.Failed;
+			CacheAd();
 			return false;
 		}
 	}

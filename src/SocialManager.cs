@@ -162,7 +162,10 @@ public class SocialManager : MonoBehaviour
 	{
 		Debug.Log("Facebook login succeeded, CheckForRequests");
 		
-		if (onFbConnect != null) onFbConnect();
+		// The connect callback runs once, so a later login does not repeat an old share.
+		FbConnectSuccess connected = onFbConnect;
+		onFbConnect = null;
+		if (connected != null) connected();
 		
 		// The reward is granted only while the flag is unset, and the flag is saved straight after
 		// the coins are added so a later login pays nothing.

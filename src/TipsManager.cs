@@ -49,7 +49,7 @@ public static class TipsManager
     };
     /// <summary>
     /// The first NUM_TUTORIAL_TIPS entries are tutorial tips; when the index wraps it lands on this
-    /// index, so the tutorial tips show only once.
+    /// index, so the tutorial tips show only once (a list no longer than them wraps to 0).
     /// </summary>
     const int NUM_TUTORIAL_TIPS = 9; // at top of list, don't count an extra one for coins
     const string DBL_COIN_TIP = "Never enough coins? Buy the double coin upgrade and never run out again!";
@@ -76,16 +76,15 @@ public static class TipsManager
         // Jump back to the first non tutorial tip.
         if (currentTipIndex < 0 || currentTipIndex >= tips.Count)
         {
-            // Wrapping to 9 assumes the list has more than 9 entries; a shorter remote list would
-            // index past its end.
-            currentTipIndex = NUM_TUTORIAL_TIPS;
+            // A list no longer than the tutorial tips starts over from its first entry.
+            currentTipIndex = tips.Count > NUM_TUTORIAL_TIPS ? NUM_TUTORIAL_TIPS : 0;
         }
 
-        // The double-coin tip is skipped on Google by stepping one entry forward; if it is the
-        // last entry this reads past the end.
+        // The double-coin tip is skipped on Google by stepping one entry forward, to the first
+        // entry when it is the last.
         if (tips[currentTipIndex] == DBL_COIN_TIP && GamePlatform.app_platform == "Google")
         {
-            ++currentTipIndex;
+            currentTipIndex = (currentTipIndex + 1) % tips.Count;
         }
         // Get the tip and save the index.
         string nextTip = tips[currentTipIndex];

@@ -10,22 +10,31 @@ public class UITextureHelper : MonoBehaviour, NetworkPicCache.IObserver {
 	
 	public bool pixelPerfect;
 	private Texture _currentTexture;
+	// The material and the downloaded texture this helper made, destroyed when replaced or with it.
+	private Material _material;
+	private Texture2D _webTexture;
 	public string defaultTexture = string.Empty;
 	public string imageURL;
 	public string imagePath;
 
 	/// <summary>
-	/// Every assignment creates a fresh material, including when the texture is set to null.
+	/// Every assignment creates a fresh material, including when the texture is set to null; the
+	/// previous one, and a downloaded texture that is replaced, are destroyed.
 	/// </summary>
 	private Texture currentTexture {
 		get { return _currentTexture; }
 		set {
+			if (_webTexture != null && _webTexture != value) {
+				Destroy(_webTexture);
+				_webTexture = null;
+			}
 			_currentTexture = value;
 			if (!texture) {
 				texture = GetComponent<UITexture>();
 			}
 			if (texture) {
-				texture.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+				if (_material != null) Destroy(_material);
+				texture.material = _material = new Material(Shader.Find("Unlit/Transparent Colored"));
 				texture.material.mainTexture = _currentTexture;
 				
 				if (pixelPerfect) {
@@ -48,6 +57,7 @@ public class UITextureHelper : MonoBehaviour, NetworkPicCache.IObserver {
 		}
 		Reset();
 		currentTexture = null;
+		if (_material != null) Destroy(_material);
 	}
 	
 	public void PicAvailable(string url, byte[] jpgData) {
@@ -55,6 +65,7 @@ public class UITextureHelper : MonoBehaviour, NetworkPicCache.IObserver {
 		Texture2D tex = new Texture2D(4, 4);
 		tex.LoadImage(jpgData);
 		currentTexture = tex;
+		_webTexture = tex;
 	}
 	
 	/// <summary>

@@ -106,6 +106,19 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void AChartboostInterstitialThatFailedToLoadIsAskedForAgainWhenTheRunnerMissesIt()
+    {
+        Start();
+        GameOverAdRunner runner = Find<GameOverAdRunner>("GameOverAdRunner");
+        Settings("{ 'GameOverAdOrder': ['AndroidAds'] }");
+        ChartBoostAndroid.NetworkHasAd = true;
+        runner.Run();
+        Assert.Equal(AdStatus.Failed, runner.LastResult);
+        runner.Run();
+        Assert.Equal(AdStatus.Success, runner.LastResult);
+    }
+
+    [Fact]
     public void AnAppLovinInterstitialHoldsTheRunnerUntilItIsClosed()
     {
         AppLovin.InterstitialPreloaded = true;
@@ -180,9 +193,13 @@ public class AdsTests : GameTest
     }
 
     [Fact]
-    public void TheAmazonSceneHasNoOfferButtonsAndNoAdColonyAndConnectsTapjoy()
+    public void TheAmazonSceneHasNoOfferButtonsAndNoAdColonyAndConnectsTapjoyAndALevelLoadStartsNoGoogleWall()
     {
         Start("Amazon");
+        CurrencyManager.Balance = 50;
+        Send("MultiWallAndroid", "OnLevelWasLoaded");
+        EngineHost.Seconds(1f);
+        Assert.Equal(50, CurrencyManager.Balance);
         Assert.Null(GameObject.Find("AdColony"));
         Assert.Null(GameObject.Find("OfferwallButton"));
         OfferwallDialog dialog = Find<OfferwallDialog>("OfferwallDialog");

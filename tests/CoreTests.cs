@@ -37,11 +37,16 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void ATipsListInTheSettingsReplacesTheBuiltInOne()
+    public void ATipsListInTheSettingsReplacesTheBuiltInOneAndAShortOneWrapsToItsFirstEntry()
     {
         Start();
         UseSettings("{ \"Tips\": [\"first\", \"second\", \"third\"] }");
         Assert.Equal("second", TipsManager.GetNextTip());
+        Assert.Equal("third", TipsManager.GetNextTip());
+        Assert.Equal("first", TipsManager.GetNextTip());
+
+        UseSettings("{ \"Tips\": [\"first\", \"" + DoubleCoinTip + "\"] }");
+        Assert.Equal("first", TipsManager.GetNextTip());
     }
 
     [Fact]
