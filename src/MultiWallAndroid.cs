@@ -37,7 +37,7 @@ public class MultiWallAndroid : OfferwallProvider {
 	AndroidJavaObject currencyManager;
 	
 	public override bool SupportsPlatform(RuntimePlatform platform) {
-		if (GameConstants.app_platform == "Google") {
+		if (GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
 			return true;
 		}
 		
@@ -49,9 +49,9 @@ public class MultiWallAndroid : OfferwallProvider {
 		// The instance is set on every platform, so OfferwallDialog can call it even on Amazon,
 		// where jocxt stays null.
 		MultiWallAndroid.instance = this;
-		if (GameConstants.app_platform == "Google") {
+		if (GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
 			StartCoroutine(DelayMultiwallInit());
-		} else if (GameConstants.app_platform == "Amazon") {
+		} else if (GameConstants.app_platform == GameConstants.PLATFORM_AMAZON) {
 			TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_APP_ID", "YOUR_TAPJOY_SECRET_KEY");
 		}
 	}
@@ -61,7 +61,7 @@ public class MultiWallAndroid : OfferwallProvider {
 	/// reference.
 	/// </summary>
 	void OnLevelWasLoaded() {
-		if (jocxt == null && GameConstants.app_platform == "Google") {
+		if (jocxt == null && GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
 			StartCoroutine(DelayMultiwallInit());
 		}
 	}

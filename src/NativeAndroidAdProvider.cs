@@ -10,7 +10,7 @@ public class NativeAndroidAdProvider : GameOverAdProvider {
 		DontDestroyOnLoad(this);
 		
 		Debug.Log("Initializing chartboost for android");
-		if("Amazon" == GameConstants.app_platform) {
+		if(GameConstants.PLATFORM_AMAZON == GameConstants.app_platform) {
 			ChartBoostAndroid.init("YOUR_AMAZON_CHARTBOOST_APP_ID", "YOUR_AMAZON_CHARTBOOST_APP_SIGNATURE", true);
 		} else {
 			ChartBoostAndroid.init("YOUR_GOOGLE_CHARTBOOST_APP_ID", "YOUR_GOOGLE_CHARTBOOST_APP_SIGNATURE", true);

@@ -11,7 +11,7 @@ public class OfferwallButton : MonoBehaviour {
 		{
 			UnityEngine.Debug.Log ("OfferwallButton - Platform: " + GameConstants.app_platform);
 			UnityEngine.Debug.Log ("OfferwallButton - AdColonyIOS.GetInstance.HasVideos(): " + AdColonyIOS.GetInstance.HasVideos ());
-			if(GameConstants.app_platform == "Amazon" && AdColonyIOS.GetInstance.HasVideos() == false){
+			if(GameConstants.app_platform == GameConstants.PLATFORM_AMAZON && AdColonyIOS.GetInstance.HasVideos() == false){
 				gameObject.SetActive(false);
 			}else{
                 UnityEngine.Debug.Log ("OfferwallButton - set active true");

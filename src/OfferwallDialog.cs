@@ -18,7 +18,7 @@ public class OfferwallDialog : MonoBehaviour {
 
     public void Show () {
 		NGUITools.SetActiveChildren(this.gameObject, true, false);
-        if (GameConstants.app_platform == "Amazon") {
+        if (GameConstants.app_platform == GameConstants.PLATFORM_AMAZON) {
             offerButton.SetActive(false);
         }
         if (!AdColonyIOS.GetInstance.HasVideos()) {
@@ -49,7 +49,7 @@ public class OfferwallDialog : MonoBehaviour {
 	/// </summary>
 	void CloseClicked() {
 		NGUITools.SetActiveChildren(this.gameObject, false, false);
-        if (GameConstants.app_platform == "Google") {
+        if (GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
             MultiWallAndroid.instance.CheckForNewCurrency();
         }
 	}

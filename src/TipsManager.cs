@@ -82,7 +82,7 @@ public static class TipsManager
 
         // The double-coin tip is skipped on Google by stepping one entry forward, to the first
         // entry when it is the last.
-        if (tips[currentTipIndex] == DBL_COIN_TIP && GamePlatform.app_platform == "Google")
+        if (tips[currentTipIndex] == DBL_COIN_TIP && GamePlatform.app_platform == GameConstants.PLATFORM_GOOGLE)
         {
             currentTipIndex = (currentTipIndex + 1) % tips.Count;
         }
