@@ -11,7 +11,7 @@ public class AppLovinAdProvider : GameOverAdProvider {
 		
 		// Depends on GameParameters.applovinEnabled being exactly 1; the else branch means
 		// AppLovin is disabled, despite its log text.
-		if (AppLovingEnabled()) {
+		if (AppLovinEnabled()) {
 			Debug.Log("AppLovin enabled,  initialize SDK... ");
 			AppLovin.SetSdkKey(SDK_KEY);
 			AppLovin.InitializeSdk();
@@ -20,7 +20,7 @@ public class AppLovinAdProvider : GameOverAdProvider {
 		}
 	}
 	
-	public bool AppLovingEnabled() {
+	public bool AppLovinEnabled() {
 		int enabled = (int)GameParameters.applovinEnabled;
 		return enabled == 1;
 	}
@@ -34,7 +34,7 @@ public class AppLovinAdProvider : GameOverAdProvider {
 	/// Failed so the runner moves on to the next provider.
 	/// </summary>
 	public override bool RunAd() {
-		if (AppLovingEnabled()) {
+		if (AppLovinEnabled()) {
 			if (AppLovin.HasPreloadedInterstitial()) {
 				Debug.Log("AppLovin ad is available, show it");
 				StartCoroutine(RunAppLovinInterstitial());
