@@ -32,8 +32,8 @@ public class MultiWallAndroid : OfferwallProvider {
 
 	public static MultiWallAndroid instance;
 
-	AndroidJavaClass jccxt;
-	AndroidJavaObject jocxt;
+	AndroidJavaClass unityPlayer;
+	AndroidJavaObject activity;
 	AndroidJavaObject currencyManager;
 	
 	public override bool SupportsPlatform(RuntimePlatform platform) {
@@ -47,7 +47,7 @@ public class MultiWallAndroid : OfferwallProvider {
 	void Awake () 
 	{
 		// The instance is set on every platform, so OfferwallDialog can call it even on Amazon,
-		// where jocxt stays null.
+		// where activity stays null.
 		MultiWallAndroid.instance = this;
 		if (GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
 			StartCoroutine(DelayMultiwallInit());
@@ -61,7 +61,7 @@ public class MultiWallAndroid : OfferwallProvider {
 	/// reference.
 	/// </summary>
 	void OnLevelWasLoaded() {
-		if (jocxt == null && GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
+		if (activity == null && GameConstants.app_platform == GameConstants.PLATFORM_GOOGLE) {
 			StartCoroutine(DelayMultiwallInit());
 		}
 	}
@@ -76,12 +76,12 @@ public class MultiWallAndroid : OfferwallProvider {
 
 	public override void InitializeMultiwall() {
 		// Guard so the Java managers are only created once.
-		if (jocxt != null) {
+		if (activity != null) {
 			return;
 		}
 
-		jccxt = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		jocxt = jccxt.GetStatic<AndroidJavaObject>("currentActivity");
+		unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
 		FetchSettings settings = FetchSettings.GetInstance;
 		// Reward amounts come from remote settings, defaulting to 250 coins for free users and 500
@@ -91,7 +91,7 @@ public class MultiWallAndroid : OfferwallProvider {
 		
 		Debug.Log("MultiWallAndroid: Init MultiwallAndroid...");
 		currencyManager = new AndroidJavaObject ("com.brinerex.currency.CurrencyManager", 
-		  jocxt, GAMEOBJECT_NAME, GAMEOBJECT_METHOD,
+		  activity, GAMEOBJECT_NAME, GAMEOBJECT_METHOD,
 		  true, true, true, true, SPONSORPAY_SECRET, GameConstants.FLURRY_KEY(),
 		  AARKI_APP, AARKI_SECRET, "YOUR_TAPJOY_APP_ID",
 		  "YOUR_TAPJOY_SECRET_KEY",
@@ -113,7 +113,7 @@ public class MultiWallAndroid : OfferwallProvider {
 	/// remote changes apply.
 	/// </summary>
 	public override void ShowOfferwall() {
-		if (jocxt == null) {
+		if (activity == null) {
 			InitializeMultiwall();
 		}
 		
@@ -124,7 +124,7 @@ public class MultiWallAndroid : OfferwallProvider {
 		string freeCashAmount = settings.GetSetting<int>(250, "AndroidAds", "FlurryOfferRewardFree").ToString();
 		string paidCashAmount = settings.GetSetting<int>(500, "AndroidAds", "FlurryOfferRewardPaid").ToString();
 
-		AndroidJavaObject wallManager = new AndroidJavaObject ("com.brinerex.unityplugin.multiwall.WallManager", order, deviceID, jocxt, freeCashAmount, paidCashAmount, "Coins", GameConstants.FLURRY_KEY(), AARKI_APP, "YOUR_TAPJOY_APP_ID");
+		AndroidJavaObject wallManager = new AndroidJavaObject ("com.brinerex.unityplugin.multiwall.WallManager", order, deviceID, activity, freeCashAmount, paidCashAmount, "Coins", GameConstants.FLURRY_KEY(), AARKI_APP, "YOUR_TAPJOY_APP_ID");
 	}
 
 	public override void CheckForNewCurrency() {
