@@ -64,11 +64,11 @@ public class GameOverAdRunner : MonoBehaviour {
 	}
 	
 	void Start() {
-		Object[] objs = GetComponentsInChildren<GameOverAdProvider>();
+		GameOverAdProvider[] objs = GetComponentsInChildren<GameOverAdProvider>();
 		providers = new List<GameOverAdProvider>();
-		foreach (Object obj in objs) {
+		foreach (GameOverAdProvider obj in objs) {
 			UtilScript.Log("Found ad provider: " + obj.name);
-			providers.Add(obj as GameOverAdProvider);
+			providers.Add(obj);
 		}
 		
 		// Removing before adding keeps a single subscription if Start runs again.
