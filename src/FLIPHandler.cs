@@ -122,10 +122,9 @@ public class FLIPHandler : MonoBehaviour
     /// </summary>
     public bool CanRunPullMessaging()
     {
-        bool pullSucceed = true;
         if (pullMessageAvailable.HasValue)
         {
-            return pullMessageAvailable.Value == pullSucceed;
+            return pullMessageAvailable.Value;
         }
         else
         {

@@ -49,8 +49,7 @@ public class FacebookUser : IComparable
 	{
 		// Range 0 to 24 gives 'a' to 'y'; 'z' is never produced.
 		int num = (int)(UnityEngine.Random.value * 25);
-		char let = (char)(97 + num);
-		return let;
+		return (char)(97 + num);
 	}
 	
 	public int CompareTo(object otherObj)

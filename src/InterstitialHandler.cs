@@ -103,7 +103,6 @@ public class InterstitialHandler : MonoBehaviour {
 	}
 	
 	int GetLaunchCount() {
-        int launches = KeychainPrefs.GetInt(LAUNCH_COUNT_KEY, 0);
-		return launches;
+		return KeychainPrefs.GetInt(LAUNCH_COUNT_KEY, 0);
 	}
 }

@@ -121,7 +121,6 @@ public class NativeiOSAdProvider : GameOverAdProvider {
 		
 		foreach (var kvp in dict) {
 			UtilScript.Log(kvp.Key);
-			var name = kvp.Key;
 			if (kvp.Value is System.Collections.Generic.Dictionary<string, object>) {
 				var providerSettings = BuildProviderSetting((System.Collections.Generic.Dictionary<string, object>)kvp.Value);
 				if (providerSettings != null) {

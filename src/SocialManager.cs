@@ -187,8 +187,7 @@ public class SocialManager : MonoBehaviour
             Debug.Log("Fb had already been connected, no reward");
         }
 		
-		string token = null;
-		token = FacebookAndroid.getAccessToken();
+		string token = FacebookAndroid.getAccessToken();
 		// The stored login action runs before the app token request returns, so it cannot rely on
 		// the friends list or profile data.
 		if(actionOnLogin != null)
