@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5 in the scene: game-over interstitials, rewarded video and the offerwall.
+/// Ads in the scene: game-over interstitials, rewarded video and the offerwall.
 /// </summary>
 public class AdsTests : GameTest
 {

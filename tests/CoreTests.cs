@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3's core classes in the scene: tips, remote settings and the dialog.
+/// The core classes in the scene: tips, remote settings and the dialog.
 /// </summary>
 public class CoreTests : GameTest
 {
